@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using QuariNex;
+using Utils = QuariNex.Utils;
 
 /// <summary>
 /// Singleton that owns every open UI window and also acts as an edit-mode render target, so it
@@ -330,22 +331,22 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
 
     public void CloseAllOpenWindow()
     {
-        // Walks the list backwards because Hide may remove the window from the open list; both
-        // lists are cleared afterwards in any case.
-        for (int i = m_listOpenedWindowList.Count - 1; i >= 0; i--)
-            m_listOpenedWindowList[i].Hide();
+        // Walks a copy backwards because Hide takes windows off the open list: the window itself
+        // and, with the last shaded window, the shade too. Both lists are cleared afterwards.
+        WindowBase<GComponent>[] arrWindow = m_listOpenedWindowList.ToArray();
+        for (int i = arrWindow.Length - 1; i >= 0; i--)
+            arrWindow[i].Hide();
         m_listOpenedWindowList.Clear();
         m_list3DWidnowBase.Clear();
     }
 
     public void CloseAllLuaWindow()
     {
-        // This loop runs over the live list. If Hide removes the window from the open list during
-        // the foreach, the enumerator will throw.
-        foreach (WindowBase<GComponent> classWin in m_listOpenedWindowList)
+        WindowBase<GComponent>[] arrWindow = m_listOpenedWindowList.ToArray();
+        for (int i = arrWindow.Length - 1; i >= 0; i--)
         {
-            if(classWin.IsLuaWindow)
-                classWin.Hide();
+            if(arrWindow[i].IsLuaWindow)
+                arrWindow[i].Hide();
         }
     }
 
@@ -444,12 +445,13 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
                     }
                 }
             }
-            // Goes backwards because Hide may shrink m_listOpenedWindowList while it is being
-            // walked.
-            for (i = m_listOpenedWindowList.Count - 1; i >= 0; i--)
+            // Walks a copy backwards because Hide takes windows off m_listOpenedWindowList, the
+            // shade too with the last shaded window.
+            WindowBase<GComponent>[] arrWindow = m_listOpenedWindowList.ToArray();
+            for (i = arrWindow.Length - 1; i >= 0; i--)
             {
-                if (!tmplist.Contains(m_listOpenedWindowList[i]))
-                    m_listOpenedWindowList[i].Hide();
+                if (!tmplist.Contains(arrWindow[i]))
+                    arrWindow[i].Hide();
             }
         }
 
@@ -459,16 +461,17 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
     /// 从打开列表中移除
     /// </summary>
     /// <param name="win"></param>
-    public void RemoveWindowFromOpenList(WindowBase<GComponent> win)
+    public bool RemoveWindowFromOpenList(WindowBase<GComponent> win)
     {
         if(win.Is3DUI())
             m_list3DWidnowBase.Remove(win);
-        m_listOpenedWindowList.Remove(win);
+        bool bRemoved = m_listOpenedWindowList.Remove(win);
 
         if(m_listOpenedWindowList.Count == 0)
         {
             ndParent.SetAsFirstSibling();
         }
+        return bRemoved;
     }
 
     public void SetDelayCloseWin(WindowBase<GComponent> win, float fTime)
