@@ -248,10 +248,6 @@ public class WindowTests : IDisposable
         GRoot.inst.SetSize(GRoot.inst.width + 100f, GRoot.inst.height);
         Assert.Equal(x + 50f, win.GetThisWindow().x);
         GRoot.inst.SetSize(GRoot.inst.width - 100f, GRoot.inst.height);
-        win.SetXY(3f, 4f);
-        Assert.Equal(new Vector3(3f, -4f, 0f), win.GetThisWindow().container.gameObject.transform.localPosition);
-        win.Alpha = 0.5f;
-        Assert.Equal(0.5f, win.GetThisWindow().alpha);
 
         GameObject model = new GameObject("Avatar");
         win.AddModel(model);

@@ -34,7 +34,7 @@ namespace QuariNex
         public float alpha { get; set; } = 1f;
         public bool visible { get; set; } = true;
         public bool draggable { get; set; }
-        public bool isDisposed { get; private set; }
+        internal bool isDisposed { get; private set; }
         public DisplayObject displayObject { get; protected set; }
         public GComponent parent { get; internal set; }
         public EventListener onClick { get; } = new EventListener();
@@ -70,13 +70,11 @@ namespace QuariNex
         public float x
         {
             get { return m_x; }
-            set { SetXY(value, m_y); }
         }
 
         public float y
         {
             get { return m_y; }
-            set { SetXY(m_x, value); }
         }
 
         public float z
@@ -108,13 +106,11 @@ namespace QuariNex
         public float width
         {
             get { return m_width; }
-            set { SetSize(value, m_height); }
         }
 
         public float height
         {
             get { return m_height; }
-            set { SetSize(m_width, value); }
         }
 
         public Vector2 size
