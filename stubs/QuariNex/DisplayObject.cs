@@ -8,7 +8,6 @@ namespace QuariNex
     /// <summary>A node with its own GameObject; positions are in pixels with y pointing down.</summary>
     public class DisplayObject
     {
-        readonly bool m_ownsGameObject;
         float m_rotationX;
         float m_rotationY;
         float m_rotation;
@@ -26,7 +25,7 @@ namespace QuariNex
         public DisplayObject()
         {
             gameObject = new GameObject(GetType().Name);
-            m_ownsGameObject = true;
+            ownsGameObject = true;
         }
 
         internal DisplayObject(GameObject attachTarget)
@@ -34,10 +33,7 @@ namespace QuariNex
             gameObject = attachTarget;
         }
 
-        internal bool ownsGameObject
-        {
-            get { return m_ownsGameObject; }
-        }
+        internal bool ownsGameObject { get; private set; }
 
         public Vector3 position
         {
@@ -86,9 +82,7 @@ namespace QuariNex
 
         public void Dispose()
         {
-            if (parent != null)
-                parent.RemoveChild(this);
-            if (m_ownsGameObject)
+            if (ownsGameObject)
                 Object.Destroy(gameObject);
         }
     }
