@@ -156,7 +156,7 @@ public abstract class WindowCurveBase<T> : WindowBase<T> where T : GComponent
     /// 设置ui显示位置
     /// </summary>
     /// <param name="position"></param>
-	public void SetPosition(Vector3 position)
+	public override void SetPosition(Vector3 position)
 	{
         thisWindow.container.gameObject.transform.position = position;
 	}
@@ -170,7 +170,7 @@ public abstract class WindowCurveBase<T> : WindowBase<T> where T : GComponent
         thisWindow.container.gameObject.transform.localPosition = position;
     }
 		
-	public void SetRotation(Quaternion rotation)
+	public override void SetRotation(Quaternion rotation)
 	{
 		thisWindow.container.gameObject.transform.rotation = rotation;
         Vector3 eulerAngle = thisWindow.container.gameObject.transform.eulerAngles;

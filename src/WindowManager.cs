@@ -651,13 +651,13 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
                     case FitScreen.FitWidthAndSetMiddle:
                         // Keeps the designed height and centres vertically. Example: height 720
                         // and sourceHeight 600 put y at 60.
-                        ui.SetSize(width, ui.sourceHeight);
-                        ui.SetXY(0, (height - ui.sourceHeight) / 2);
+                        ui.SetSize(width, classWin.GetThisUI().sourceHeight);
+                        ui.SetXY(0, (height - classWin.GetThisUI().sourceHeight) / 2);
                         break;
                     case FitScreen.FitHeightAndSetCenter:
                         // Keeps the designed width and centres horizontally.
-                        ui.SetSize(ui.sourceWidth, height);
-                        ui.SetXY((width - ui.sourceWidth) / 2, 0);
+                        ui.SetSize(classWin.GetThisUI().sourceWidth, height);
+                        ui.SetXY((width - classWin.GetThisUI().sourceWidth) / 2, 0);
                         break;
                 }
             }

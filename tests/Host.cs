@@ -34,7 +34,7 @@ static class Host
                 <component name='closeButton' type='button' width='40' height='40'/>
               </component>
               <text name='title' text='Hello'/>
-              <graph name='holder'/>
+              <graph name='holder' x='50' y='60'/>
             </component>
             <component name='Test3D' width='200' height='100'/>
             <component name='TestCurve' width='799.6' height='600.4'/>
@@ -177,7 +177,10 @@ public class TestCurveWin : WindowCurveBase<GComponent>
     {
         mPackageName = "Test";
         mComponentName = "TestCurve";
+        IsSingle = false;
     }
+
+    public Renderer Curve => CurveUi.GetComponent<Renderer>();
 
     public override void Init() { }
     public override void Realse() { }

@@ -217,7 +217,7 @@ public class WindowTests : IDisposable
         Assert.True(b.IsFront());
         a.BringToFront();
         Assert.True(a.IsFront());
-        b.GetThisWindow().displayObject.onTouchBegin.Call(0);
+        b.GetThisUI().GetChild("title").displayObject.onTouchBegin.Call(0);
         Assert.True(b.IsFront());
         b.SetIndex(0);
         Assert.Equal(1, a.GetIndex());
@@ -251,9 +251,14 @@ public class WindowTests : IDisposable
 
         GameObject model = new GameObject("Avatar");
         win.AddModel(model);
-        Assert.Same(win.GetThisUI().GetChild("holder").displayObject.gameObject.transform, model.transform.parent);
+        DisplayObject wrapper = win.GetThisUI().GetChild("holder").displayObject;
+        Assert.Same(wrapper.gameObject.transform, model.transform.parent);
+        Assert.Equal(new Vector3(50f, 60f, 0f), wrapper.position);
         Assert.Equal(new Vector3(0f, 0f, 1000f), model.transform.localPosition);
         Assert.Equal(new Vector3(180f, 180f, 180f), model.transform.localScale);
+        win.AddModel(new GameObject("Other"));
+        Host.Frames();
+        Assert.True(model == null);
     }
 
     [Fact]
@@ -274,6 +279,31 @@ public class WindowTests : IDisposable
         Screen.width = 1920;
         Screen.height = 1080;
         Host.Frames(2);
+    }
+
+    [Fact]
+    public void CentredFitModesKeepTheDesignedHeightOrWidth()
+    {
+        TestWin win = Host.Show<TestWin>(9001);
+        try
+        {
+            m_manager.fitScreen = FitScreen.FitWidthAndSetMiddle;
+            Screen.width = 1200;
+            Host.Frames(2);
+            Assert.Equal(new Vector2(1200f, 300f), win.GetThisWindow().size);
+            Assert.Equal(390f, win.GetThisWindow().y);
+            m_manager.fitScreen = FitScreen.FitHeightAndSetCenter;
+            Screen.width = 1600;
+            Host.Frames(2);
+            Assert.Equal(new Vector2(400f, 1080f), win.GetThisWindow().size);
+            Assert.Equal(600f, win.GetThisWindow().x);
+        }
+        finally
+        {
+            m_manager.fitScreen = FitScreen.FitSize;
+            Screen.width = 1920;
+            Host.Frames(2);
+        }
     }
 
     [Fact]
@@ -336,8 +366,34 @@ public class WindowTests : IDisposable
         Assert.Equal(new Vector3(3f, 3f, 3f), container.gameObject.transform.localScale);
         Assert.Equal(1, win.CurveShown);
         Assert.NotEmpty(win.Ui3dModelList);
-        win.Capture();
+
+        WindowBase<GComponent> asBase = win;
+        asBase.SetPosition(new Vector3(7f, 7f, 7f));
+        asBase.SetRotation(Quaternion.Euler(new Vector3(0f, 45f, 0f)));
+        Assert.Equal(new Vector3(7f, 7f, 7f), container.gameObject.transform.position);
+        Assert.Equal(45f, container.gameObject.transform.eulerAngles.y, 2);
         UnityEngine.Object.Destroy(curve);
+    }
+
+    [Fact]
+    public void CurveWindowsKeepTheirOwnTextureAndTakeTheirDrawOrderEachFrame()
+    {
+        TestCurveWin a = Host.Show<TestCurveWin>(9011);
+        TestCurveWin b = Host.Show<TestCurveWin>(9011);
+        Assert.NotSame(a.Curve.material, b.Curve.material);
+        Assert.NotSame(a.Curve.material.mainTexture, b.Curve.material.mainTexture);
+        Assert.Equal(3000, a.Curve.material.renderQueue);
+
+        Host.Frames();
+        int order = a.Curve.sortingOrder;
+        Assert.Equal(a.GetThisWindow().container.renderingOrder, order);
+        Assert.True(b.Curve.sortingOrder > order);
+        a.BringToFront();
+        Host.Frames();
+        Assert.Equal(a.GetThisWindow().container.renderingOrder, a.Curve.sortingOrder);
+        Assert.True(a.Curve.sortingOrder > b.Curve.sortingOrder);
+        UnityEngine.Object.Destroy(a.Curve.gameObject);
+        UnityEngine.Object.Destroy(b.Curve.gameObject);
     }
 
     [Fact]

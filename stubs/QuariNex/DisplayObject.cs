@@ -16,13 +16,13 @@ namespace QuariNex
         public Container parent { get; internal set; }
         public EventListener onAddedToStage { get; } = new EventListener();
         public EventListener onRemovedFromStage { get; } = new EventListener();
-        public EventListener onTouchBegin { get; } = new EventListener();
+        public EventListener onTouchBegin { get; }
         public Vector2 size { get; set; }
         public int layer { get; set; }
         public int renderingOrder { get; set; }
         public bool touchable { get; set; } = true;
 
-        public DisplayObject()
+        public DisplayObject() : this(null)
         {
             gameObject = new GameObject(GetType().Name);
             ownsGameObject = true;
@@ -31,6 +31,7 @@ namespace QuariNex
         internal DisplayObject(GameObject attachTarget)
         {
             gameObject = attachTarget;
+            onTouchBegin = new EventListener(() => parent != null ? parent.onTouchBegin : null);
         }
 
         internal bool ownsGameObject { get; private set; }
@@ -122,14 +123,25 @@ namespace QuariNex
                 child.gameObject.transform.SetParent(null, false);
         }
 
+        /// <summary>Moves a child within the list, which is the drawing order.</summary>
+        internal void SetChildIndex(DisplayObject child, int index)
+        {
+            m_children.Remove(child);
+            m_children.Insert(index, child);
+        }
+
+        /// <summary>Calls onUpdate and numbers this and the children in drawing order.</summary>
         public void Update(UpdateContext context)
         {
+            renderingOrder = context.m_renderingOrder++;
             if (onUpdate != null)
                 onUpdate();
             foreach (DisplayObject child in m_children.ToArray())
             {
                 if (child is Container)
                     ((Container)child).Update(context);
+                else
+                    child.renderingOrder = context.m_renderingOrder++;
             }
         }
     }
@@ -163,7 +175,7 @@ namespace QuariNex
 
     /// <summary>
     /// Raises screenSizeVer when Screen's size has changed, then rescales GRoot; also moves the
-    /// object being dragged after the mouse.
+    /// object being dragged after the mouse and, while playing, updates the stage.
     /// </summary>
     public class StageCamera : MonoBehaviour
     {
@@ -182,6 +194,11 @@ namespace QuariNex
                 GRoot.inst.ApplyContentScaleFactor();
             }
             GObject.UpdateDrag();
+            if (Application.isPlaying)
+            {
+                Stage.inst.Update(new UpdateContext());
+                UpdateContext.End();
+            }
         }
     }
 
@@ -265,7 +282,18 @@ namespace QuariNex
 
     public class UpdateContext
     {
+        internal int m_renderingOrder;
+
+        /// <summary>Handlers for the end of this frame's update; they are cleared once called.</summary>
         public static event EventCallback0 OnEnd;
+
+        internal static void End()
+        {
+            EventCallback0 handlers = OnEnd;
+            OnEnd = null;
+            if (handlers != null)
+                handlers();
+        }
     }
 
     public interface EMRenderTarget

@@ -37,13 +37,14 @@ namespace QuariNex
         internal bool isDisposed { get; private set; }
         public DisplayObject displayObject { get; protected set; }
         public GComponent parent { get; internal set; }
-        public EventListener onClick { get; } = new EventListener();
+        public EventListener onClick { get; }
         public EventListener onDragStart { get; } = new EventListener();
         public EventListener onSizeChanged { get; } = new EventListener();
         public EventListener onPositionChanged { get; } = new EventListener();
 
         public GObject()
         {
+            onClick = new EventListener(() => parent != null ? parent.onClick : null);
             displayObject = CreateDisplayObject();
         }
 
@@ -301,6 +302,7 @@ namespace QuariNex
             if (child.displayObject != null)
             {
                 container.AddChild(child.displayObject);
+                UpdateDisplayOrder();
                 if (this is GRoot)
                     child.displayObject.onAddedToStage.Call();
             }
@@ -350,6 +352,18 @@ namespace QuariNex
             int oldIndex = IndexOfChild(child);
             m_children.RemoveAt(oldIndex);
             m_children.Insert(Math.Max(0, Math.Min(index, m_children.Count)), child);
+            UpdateDisplayOrder();
+        }
+
+        /// <summary>Puts the children's display objects in the children's order.</summary>
+        internal void UpdateDisplayOrder()
+        {
+            int index = 0;
+            foreach (GObject child in m_children)
+            {
+                if (child.displayObject != null && child.displayObject.parent == container)
+                    container.SetChildIndex(child.displayObject, index++);
+            }
         }
 
         /// <summary>Puts the child just below the one now at index.</summary>
@@ -454,13 +468,22 @@ namespace QuariNex
                 SetNativeObject(new DisplayObject());
         }
 
+        /// <summary>The object takes the graph's place; the one it replaces is disposed.</summary>
         public void SetNativeObject(DisplayObject obj)
         {
-            if (displayObject != null && parent != null)
-                parent.container.RemoveChild(displayObject);
+            if (displayObject != null)
+            {
+                if (parent != null)
+                    parent.container.RemoveChild(displayObject);
+                displayObject.Dispose();
+            }
             displayObject = obj;
+            obj.position = position;
             if (parent != null)
+            {
                 parent.container.AddChild(obj);
+                parent.UpdateDisplayOrder();
+            }
         }
     }
 

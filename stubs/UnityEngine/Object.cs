@@ -178,6 +178,9 @@ namespace UnityEngine
                     continue;
                 Component componentCopy = (Component)component.CloneObject();
                 componentCopy.m_gameObject = copy;
+                // As in Unity, each renderer's material is its own instance.
+                if (componentCopy is Renderer)
+                    ((Renderer)componentCopy).material = (Material)((Renderer)component).material.CloneObject();
                 copy.m_components.Add(componentCopy);
             }
             foreach (Transform child in m_transform.m_children)

@@ -3,6 +3,7 @@
 // "Host hook" are the host's part, which Unity itself does not offer.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -113,8 +114,9 @@ namespace UnityEngine
 
     /// <summary>
     /// Loads the placeholder dataPath + "/Resources/" + path + ".prefab": one line per object, the
-    /// root first, "Root/Child: Component, Component" (the part after the colon is optional),
-    /// lines starting with # left out. Loaded prefabs are kept and are not in the scene.
+    /// root first, "Root/Child: Component, Component property.property=value" (the part after the
+    /// colon is optional), lines starting with # left out. Loaded prefabs are kept and are not in
+    /// the scene.
     /// </summary>
     public static class Resources
     {
@@ -140,12 +142,28 @@ namespace UnityEngine
                     go.transform.SetParent(objects[objectPath.Substring(0, slash)].transform, false);
                 objects[objectPath] = go;
                 foreach (string component in components.Where(c => c != "RectTransform"))
-                    go.AddComponent(typeof(Object).Assembly.GetType("UnityEngine." + component, true));
+                {
+                    string[] words = component.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    Component added = go.AddComponent(typeof(Object).Assembly.GetType("UnityEngine." + words[0], true));
+                    foreach (string setting in words.Skip(1))
+                        Set(added, setting);
+                }
                 if (slash < 0)
                     root = go;
             }
             s_loaded[file] = root;
             return root;
+        }
+
+        /// <summary>Sets "material.renderQueue=3000" on the component, following the properties.</summary>
+        static void Set(object target, string setting)
+        {
+            string[] pair = setting.Split('=');
+            string[] path = pair[0].Split('.');
+            for (int i = 0; i < path.Length - 1; i++)
+                target = target.GetType().GetProperty(path[i]).GetValue(target);
+            System.Reflection.PropertyInfo property = target.GetType().GetProperty(path[path.Length - 1]);
+            property.SetValue(target, Convert.ChangeType(pair[1], property.PropertyType, CultureInfo.InvariantCulture));
         }
     }
 
