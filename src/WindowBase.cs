@@ -387,6 +387,9 @@ public abstract class WindowBase<T> where T : GComponent
             }
         }
 
+        if (ui != null && data != null)
+            DeliverData(data);
+
         // Show only acts on a live ui that is not visible yet, so calling Show twice does not
         // double the listeners or the layer counter.
         if (ui != null && ui.displayObject.gameObject && !mVisible)

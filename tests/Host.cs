@@ -77,9 +77,9 @@ static class Host
             Application.RunFrame(deltaTime);
     }
 
-    public static T Show<T>(int type) where T : WindowBase<GComponent>
+    public static T Show<T>(int type, object data = null) where T : WindowBase<GComponent>
     {
-        return (T)Manager.ShowWindow(type);
+        return (T)Manager.ShowWindow(type, data);
     }
 
     /// <summary>Puts the manager singleton back after a test made another.</summary>
@@ -93,6 +93,7 @@ public abstract class TestWindow : WindowBase<GComponent>
 {
     public int Enabled, Shown, Hidden, Layouts;
     public string Translated;
+    public readonly System.Collections.Generic.List<object> Delivered = new System.Collections.Generic.List<object>();
 
     protected TestWindow()
     {
@@ -111,6 +112,7 @@ public abstract class TestWindow : WindowBase<GComponent>
     public override void OnShow() => Shown++;
     public override void OnHide() => Hidden++;
     public override void OnTranslateThisUI(string localeStr) => Translated = localeStr;
+    public override void DeliverData(object data) => Delivered.Add(data);
 }
 
 [Window(9001)]

@@ -68,7 +68,7 @@ public class WindowTests : IDisposable
     public void ShowWindowBuildsPlacesAndStagesASingleWindow()
     {
         Host.Show<MultiWin>(9005);
-        TestWin win = Host.Show<TestWin>(9001);
+        TestWin win = Host.Show<TestWin>(9001, "first");
         Assert.Equal("TestWin", win.GetThisUI().name);
         Assert.Same(win.GetThisWindow(), win.GetThisUI().parent);
         Assert.Equal("TestWin_base", win.GetThisWindow().gameObjectName);
@@ -81,7 +81,9 @@ public class WindowTests : IDisposable
         Assert.Equal(1, win.Enabled);
         Assert.Equal(1, win.Shown);
         Assert.Same(win, m_manager.ShowWindow(9001, "again"));
+        Assert.Same(win, m_manager.ShowWindow(9001));
         Assert.Equal(1, win.Enabled);
+        Assert.Equal(new object[] { "first", "again" }, win.Delivered);
     }
 
     [Fact]
