@@ -83,7 +83,8 @@ public class EmojiManager
         XmlDocument xmlDoc = new XmlDocument();
         XmlReaderSettings settings = new XmlReaderSettings();
         settings.IgnoreComments = true;//忽略文档里面的注释
-        xmlDoc.Load(XmlReader.Create(GetDefalutSmileyXMLPath(), settings));
+        using (XmlReader reader = XmlReader.Create(GetDefalutSmileyXMLPath(), settings))
+            xmlDoc.Load(reader);
         XmlNode xn = xmlDoc.SelectSingleNode("smileys");
 
         smileysCon = new SmileysGroupConfig();

@@ -17,7 +17,7 @@ public class TextureLoader
 		var www = new WWW(imgPath);
 		yield return www;
 		Texture2D bgtex = new Texture2D(width, height);
-		if(www.bytes != null)
+		if(www.bytes != null && www.bytes.Length > 0)
         {
             ImageConversion.LoadImage(bgtex,www.bytes);
             loader.texture = new NTexture(bgtex);
@@ -26,5 +26,6 @@ public class TextureLoader
         {
             Debug.Log("图片资源不存在");
         }
+		www.Dispose();
 	}
 }

@@ -27,7 +27,8 @@ public class Ui3dModelHelper : MonoBehaviour
         {
             var comInsert = Ui3dEventManager.Instance().DicHandler;
             if (comInsert == null || comInsert.Count == 0) return;
-            foreach (KeyValuePair<Ui3dModel, Dictionary<string, Ui3dEventItem>> kvp in comInsert)
+            // A copy is walked, so a callback may register or clear models during dispatch.
+            foreach (KeyValuePair<Ui3dModel, Dictionary<string, Ui3dEventItem>> kvp in new List<KeyValuePair<Ui3dModel, Dictionary<string, Ui3dEventItem>>>(comInsert))
             {
                 Ui3dEventCallback callback = null;
                 // The indexer throws KeyNotFoundException if a registered model has no "OnClick"

@@ -177,8 +177,7 @@ public abstract class Window3DBase<T> : WindowBase<T> where T : GComponent
         thisWindow.container.gameObject.transform.rotation = rotation;
 
         Vector3 vEulerAngle = thisWindow.container.gameObject.transform.eulerAngles;
-        // An absolute value is never below zero, so this adjustment never runs as written.
-        if (Math.Abs(vEulerAngle.y - 90) < 0 || Math.Abs(vEulerAngle.y - 270) < 0)
+        if (Math.Abs(vEulerAngle.y - 90) < 0.1f || Math.Abs(vEulerAngle.y - 270) < 0.1f)
         {
             thisWindow.container.gameObject.transform.eulerAngles = new Vector3(vEulerAngle.x, vEulerAngle.y + 0.2f, vEulerAngle.z);
         }
@@ -192,7 +191,7 @@ public abstract class Window3DBase<T> : WindowBase<T> where T : GComponent
     {
         thisWindow.container.gameObject.transform.localEulerAngles = vEulerAngle;
         Vector3 vWorldEulerAngle = thisWindow.container.gameObject.transform.eulerAngles;
-        if (Math.Abs(vWorldEulerAngle.y - 90) < 0 || Math.Abs(vWorldEulerAngle.y - 270) < 0)
+        if (Math.Abs(vWorldEulerAngle.y - 90) < 0.1f || Math.Abs(vWorldEulerAngle.y - 270) < 0.1f)
         {
             thisWindow.container.gameObject.transform.eulerAngles = new Vector3(vWorldEulerAngle.x, vWorldEulerAngle.y + 0.2f, vWorldEulerAngle.z);
         }

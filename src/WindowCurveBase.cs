@@ -174,7 +174,7 @@ public abstract class WindowCurveBase<T> : WindowBase<T> where T : GComponent
 	{
 		thisWindow.container.gameObject.transform.rotation = rotation;
         Vector3 eulerAngle = thisWindow.container.gameObject.transform.eulerAngles;
-        if (Math.Abs(eulerAngle.y - 90) < 0 || Math.Abs(eulerAngle.y - 270) < 0)
+        if (Math.Abs(eulerAngle.y - 90) < 0.1f || Math.Abs(eulerAngle.y - 270) < 0.1f)
         {
             thisWindow.container.gameObject.transform.eulerAngles = new Vector3(eulerAngle.x, eulerAngle.y + 0.2f, eulerAngle.z);
         }
@@ -184,7 +184,7 @@ public abstract class WindowCurveBase<T> : WindowBase<T> where T : GComponent
     {
         thisWindow.container.gameObject.transform.localEulerAngles = vEulerAngle;
         Vector3 eulerAngle = thisWindow.container.gameObject.transform.eulerAngles;
-        if (Math.Abs(eulerAngle.y - 90) < 0 || Math.Abs(eulerAngle.y - 270) < 0)
+        if (Math.Abs(eulerAngle.y - 90) < 0.1f || Math.Abs(eulerAngle.y - 270) < 0.1f)
         {
             thisWindow.container.gameObject.transform.eulerAngles = new Vector3(eulerAngle.x, eulerAngle.y + 0.2f, eulerAngle.z);
         }
@@ -222,6 +222,9 @@ public abstract class WindowCurveBase<T> : WindowBase<T> where T : GComponent
             {
                 RealseWidget(); 
                 Destroy();
+                // The next Create makes a new curve and texture, so these ones go with the window.
+                GameObject.Destroy(_texture);
+                GameObject.Destroy(CurveUi);
                 if (WindowManager.Instance.RemoveWindowFromOpenList(this as WindowBase<GComponent>))
                 {
                     

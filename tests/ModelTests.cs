@@ -28,13 +28,13 @@ public class ModelTests
         Assert.Null(missing.texture);
     }
 
-    static GameObject NewModel(out int[] clicks)
+    static GameObject NewModel(out int[] clicks, Ui3dEventCallback then = null)
     {
         GameObject go = new GameObject("Model");
         go.AddComponent<MeshFilter>();
         go.transform.position = new Vector3(0f, 0f, 10f);
         int[] count = clicks = new int[1];
-        new Ui3dModel { Target = go }.OnClick.Add(() => count[0]++);
+        new Ui3dModel { Target = go }.OnClick.Add(() => { count[0]++; then?.Invoke(); });
         return go;
     }
 
@@ -49,14 +49,20 @@ public class ModelTests
     public void ReleasingTheMouseOverAModelCallsItsClick()
     {
         Ui3dEventManager.Instance().ClearEventListener();
-        GameObject go = NewModel(out int[] clicks);
+        GameObject added = null;
+        GameObject go = NewModel(out int[] clicks, () => added = added ?? NewModel(out int[] _));
+        GameObject next = NewModel(out int[] nextClicks);
         Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
         Host.Frames();
         Assert.Equal(0, clicks[0]);
         ClickAt(go.transform.position);
         Assert.Equal(1, clicks[0]);
+        // A model registered by a click callback does not stop the dispatch to the others.
+        Assert.Equal(1, nextClicks[0]);
         Ui3dEventManager.Instance().ClearEventListener();
         Object.Destroy(go);
+        Object.Destroy(next);
+        Object.Destroy(added);
     }
 
     [Fact]

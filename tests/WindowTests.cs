@@ -316,7 +316,7 @@ public class WindowTests : IDisposable
         Assert.Same(m_manager.nd3DParent, shell.parent);
         Assert.Equal(RenderMode.WorldSpace, a.GetThisUI().container.renderMode);
         Assert.Equal(new Vector3(1f, 2f, 3f), a.GetPosition());
-        Assert.Equal(90f, shell.eulerAngles.y, 2);
+        Assert.Equal(90.2f, shell.eulerAngles.y, 2);
         Assert.Equal(new Vector3(2f, 2f, 2f), shell.localScale);
         Assert.Equal(new Vector3(200f, 100f, 0.1f), a.GetThisUI().displayObject.gameObject.GetComponent<BoxCollider>().size);
         GameObject model = Assert.Single(a.Ui3dModelList).Target;
@@ -374,7 +374,9 @@ public class WindowTests : IDisposable
         asBase.SetRotation(Quaternion.Euler(new Vector3(0f, 45f, 0f)));
         Assert.Equal(new Vector3(7f, 7f, 7f), container.gameObject.transform.position);
         Assert.Equal(45f, container.gameObject.transform.eulerAngles.y, 2);
-        UnityEngine.Object.Destroy(curve);
+        win.Hide();
+        Host.Frames();
+        Assert.True(texture == null && curve == null);
     }
 
     [Fact]

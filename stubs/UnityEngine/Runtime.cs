@@ -167,15 +167,20 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Reads a file:// URL at once; bytes is null when the file does not exist.</summary>
-    public class WWW
+    /// <summary>Reads a file:// URL at once; bytes is empty when the file does not exist.</summary>
+    public class WWW : IDisposable
     {
         public byte[] bytes { get; private set; }
 
         public WWW(string url)
         {
             string path = url.StartsWith("file://") ? url.Substring("file://".Length) : url;
-            bytes = File.Exists(path) ? File.ReadAllBytes(path) : null;
+            bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+        }
+
+        public void Dispose()
+        {
+            bytes = new byte[0];
         }
     }
 
