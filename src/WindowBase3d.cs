@@ -135,7 +135,7 @@ public abstract class Window3DBase<T> : WindowBase<T> where T : GComponent
                     var child = Resources.Load(item.ResPath) as GameObject;
                     if (child != null)
                     {
-                        var InstObj = UnityEngine.Object.Instantiate(child) as GameObject;
+                        var InstObj = UnityEngine.Object.Instantiate(child);
                         // Instantiate appends "(Clone)", so the prefab name is restored.
                         InstObj.name = child.name;
                         Ui3dModel ui3dMod = new Ui3dModel();

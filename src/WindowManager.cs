@@ -50,7 +50,7 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
                         Debug.LogError("cant no load prefab in AssetBundle :" + QUARINEXResLoader.Instance.AB_NAME);
                         return null;
                     }
-                    g = GameObject.Instantiate(uiRoot) as GameObject;
+                    g = GameObject.Instantiate(uiRoot);
                     if (g == null)
                     {
                         Debug.Log("Cant no find 'UIRoot' on Resource/QuariNex/");
@@ -62,7 +62,7 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
                 GameObject winMgr = GameObject.Find("WindowManager");
                 // Adding the component runs Awake, which also assigns m_oInstance; the assignment
                 // here only repeats that.
-                m_oInstance = (WindowManager)winMgr.AddComponent<WindowManager>();
+                m_oInstance = winMgr.AddComponent<WindowManager>();
                 
                 // The content scale is set once, when the instance is first created, and matches
                 // on height against the design resolution.
@@ -92,11 +92,10 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
             // logged by name and skipped while the scan goes on.
             try
             {
-                string strN = arr.ManifestModule.Name;
                 Type[] arrType = arr.GetTypes();
                 foreach (Type type in arrType)
                 {
-                    WindowAttribute[] attrs = (type as Type).GetCustomAttributes(typeof(WindowAttribute), true) as WindowAttribute[];
+                    WindowAttribute[] attrs = type.GetCustomAttributes(typeof(WindowAttribute), true) as WindowAttribute[];
                     if (attrs != null && attrs.Length > 0)
                     {
                         WindowAttribute wa = attrs[0];
@@ -152,8 +151,7 @@ public class WindowManager : MonoBehaviour, QuariNex.EMRenderTarget
             emptyUI = new GameObject("QuariNex3dCanvas");
             emptyUI.AddComponent<Canvas>();
         }
-        Transform _3DUITranform = emptyUI.transform;
-        nd3DParent = _3DUITranform;
+        nd3DParent = emptyUI.transform;
         DontDestroyOnLoad(nd3DParent.gameObject);
         Stage._parent = ndParent;
         renderMode = RenderMode.ScreenSpaceCamera;
